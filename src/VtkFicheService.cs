@@ -1,0 +1,3 @@
+/// <summary>Fiche of a service: its name and its children</summary>
+public class VtkFicheService : VtkMenu {
+}
