@@ -15,19 +15,19 @@ public class DataManager {
 
     public static void Load() {
         sInstance = new DataManager();
-        JSONNode lRoots = JSON.Parse(Utils.ReadStreamingAsset("arbo.json"));
-        for (int i = 0; i < lRoots.Count; i++) {
-            sInstance.Add(lRoots[i], "");
-        }
+        sInstance.Add(JSON.Parse(Utils.ReadStreamingAsset("arbo.json")), "");
     }
 
-    private DataNode Add(JSONNode pJson, string pParentUrl) {
-        DataNode lNode = new DataNode(pJson, pParentUrl + "/" + pJson["name"].Value);
-        mNodes[lNode.Url] = lNode;
-        for (int i = 0; pJson["children"] != null && i < pJson["children"].Count; i++) {
-            lNode.Children.Add(Add(pJson["children"][i], lNode.Url));
+    /// <summary>Adds the nodes of the array pJson, and those below them, under pParentUrl</summary>
+    private List<DataNode> Add(JSONNode pJson, string pParentUrl) {
+        List<DataNode> lNodes = new List<DataNode>();
+        for (int i = 0; pJson != null && i < pJson.Count; i++) {
+            DataNode lNode = new DataNode(pJson[i], pParentUrl + "/" + pJson[i]["name"].Value);
+            mNodes[lNode.Url] = lNode;
+            lNode.Children.AddRange(Add(pJson[i]["children"], lNode.Url));
+            lNodes.Add(lNode);
         }
-        return lNode;
+        return lNodes;
     }
 
     /// <summary>The node of pUrl, with or without its leading "/"; null when there is none</summary>
