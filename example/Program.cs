@@ -46,7 +46,7 @@ public static class Program {
 
     /// <summary>Runs a typed command; false for quit</summary>
     public static bool Run(string pLine) {
-        string[] lWords = pLine.Trim().Split(' ', 2);
+        string[] lWords = pLine.Trim().Split(' ', 2).Append("").ToArray();
         if (lWords[0] == "tap") {
             Button lButton = Walk().Where(t => t.gameObject.name == lWords[1] && t.gameObject.activeInHierarchy).Select(t => t.GetComponent<Button>()).FirstOrDefault(b => b != null);
             if (lButton == null) {
@@ -55,7 +55,8 @@ public static class Program {
             lButton?.onClick.Invoke();
         }
         else if (lWords[0] == "wait") {
-            for (float lTime = 0; lTime < float.Parse(lWords[1], CultureInfo.InvariantCulture); lTime += Time.deltaTime) {
+            float.TryParse(lWords[1], CultureInfo.InvariantCulture, out float lSeconds);
+            for (float lTime = 0; lTime < lSeconds; lTime += Time.deltaTime) {
                 MonoBehaviour.RunFrame();
             }
         }

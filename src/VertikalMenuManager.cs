@@ -155,7 +155,7 @@ public class VertikalMenuManager : MenuManager {
         if (BaseApplication.GetModule(out MobilityModule mobilityModule)) {
             if (parentNode?.Behaviour?.MainTemplate == "FicheTransport_Mobility_Vertikal") {
                 GameObject Fiche = transform.Find("MenuZone/FicheTransport_Mobility_Vertikal(Clone)")?.gameObject;
-                Fiche.GetComponent<FicheTransport_Mobility_Vertikal>().Select(lNode);
+                Fiche?.GetComponent<FicheTransport_Mobility_Vertikal>().Select(lNode);
                 BaseApplication.GetInstance().Disp3D.HideGroup("mobility");
                 // Show track
                 List<DataNode> tracksToShow = GetTracksToShow(lNode);

@@ -40,7 +40,7 @@ public class KioskTests {
     [Fact]
     public void StartShowsTheScreensaverAndTheDate() {
         StringWriter lOutput = new StringWriter();
-        Console.SetIn(new StringReader("show\nquit\n"));
+        Console.SetIn(new StringReader("tap\nwait\nshow\nquit\n"));
         Console.SetOut(lOutput);
         Program.Main();
         Assert.Contains("url: /\nstate: screensaver\ndate: " + DateTime.Now.ToString("HH:mm / d MMMM", new CultureInfo("fr")), lOutput.ToString().ToLower());
@@ -144,6 +144,10 @@ public class KioskTests {
         Assert.Contains(new Vector3(0, 800, 100) + " Basic\nmap: tram_a", lShown);
         Tap("cable_car");
         Assert.NotNull(Menu.Find("Scroll View/Viewport/VtkWeatherPopup(Clone)"));
+        Tap("Logo");
+        BaseApplication.GetInstance().MenuMgr.NavigateTo("/home/transports/tram_b");
+        Program.Run("wait 1.5");
+        Assert.Contains("url: /menu_choice\n", Tap("StartButton"));
     }
 
     [Fact]
