@@ -1,13 +1,9 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.UI;
-
-using Debug = UnityEngine.Debug;
 
 /// <summary>Management of the menu system for vertikal</summary>
 public class VertikalMenuManager : MenuManager {
