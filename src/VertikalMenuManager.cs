@@ -23,7 +23,7 @@ public class VertikalMenuManager : MenuManager {
     public const float cAnimDuration = 0.3f;
 
     // sizes of the menus
-    public static Vector2 sizeWithMap = new Vector2(1f, 1);
+    public static Vector2 sizeWithMap = new Vector2(1, 1);
 
     public static Vector2 sizeWithoutMap = new Vector2(2, 2);
 
@@ -205,7 +205,7 @@ public class VertikalMenuManager : MenuManager {
     private List<DataNode> GetTracksToShow(DataNode pNode) {
         List<DataNode> tab = new List<DataNode>();
         // If node is a track, show it
-        if (pNode.MapObject != null && pNode.MapObject is Track) {
+        if (pNode.MapObject is Track) {
             tab.Add(pNode);
         }
         // For all the children, check if they are tracks to show
@@ -296,7 +296,7 @@ public class VertikalMenuManager : MenuManager {
                 List<DataNode> allChild = DataManager.GetInstance().GetNodeAndChildren(url);
                 for (int i = 0; i < allChild.Count; i++) {
                     if (allChild[i].Behaviour.ModulesNode["highlight"] != null //
-                    && (allChild[i].Behaviour.ModulesNode["highlight"]["menu"]).AsBool) {
+                    && allChild[i].Behaviour.ModulesNode["highlight"]["menu"].AsBool) {
                         //first home is highlight -> switch to Promote
                         CurrentState = State.Promote;
                         return;
@@ -424,7 +424,7 @@ public class VertikalMenuManager : MenuManager {
                 List<DataNode> allChild = DataManager.GetInstance().GetNodeAndChildren(CurrentUrl);
                 for (int i = 0; i < allChild.Count; i++) {
                     if (allChild[i].Behaviour.ModulesNode["highlight"] != null //
-                    && (allChild[i].Behaviour.ModulesNode["highlight"]["menu"]).AsBool) {
+                    && allChild[i].Behaviour.ModulesNode["highlight"]["menu"].AsBool) {
                         //Go back to home
                         NavigateTo(CurrentUrl);
                         return;
