@@ -144,10 +144,10 @@ public class VertikalMenuManager : MenuManager {
         DataNode lNode = DataManager.GetInstance().GetNode(url);
 
         //If this is final step of mobility_vertikal ficheTransport
-        var parentUrl = new List<string>(url.Split('/'));
-        parentUrl.RemoveAt(parentUrl.Count - 1);
-        var newUrl = string.Join('/', parentUrl);
-        var parentNode = DataManager.GetInstance().GetNode(newUrl);
+        var urlParts = new List<string>(url.Split('/'));
+        urlParts.RemoveAt(urlParts.Count - 1);
+        var parentUrl = string.Join('/', urlParts);
+        var parentNode = DataManager.GetInstance().GetNode(parentUrl);
         if (BaseApplication.GetModule(out MobilityModule mobilityModule)) {
             if (parentNode?.Behaviour?.MainTemplate == "FicheTransport_Mobility_Vertikal") {
                 GameObject Fiche = transform.Find("MenuZone/FicheTransport_Mobility_Vertikal(Clone)")?.gameObject;
@@ -203,42 +203,42 @@ public class VertikalMenuManager : MenuManager {
     /// Get all the tracks from pNode and its children
     /// </summary>
     private List<DataNode> GetTracksToShow(DataNode pNode) {
-        List<DataNode> tab = new List<DataNode>();
+        List<DataNode> lTracks = new List<DataNode>();
         // If node is a track, show it
         if (pNode.MapObject is Track) {
-            tab.Add(pNode);
+            lTracks.Add(pNode);
         }
         // For all the children, check if they are tracks to show
         for (int index = 0; index < pNode.Children.Count; index++) {
-            tab.AddRange(GetTracksToShow(pNode.Children[index]));
+            lTracks.AddRange(GetTracksToShow(pNode.Children[index]));
         }
 
-        return tab;
+        return lTracks;
     }
 
-    public static void CenteringCamera(DataNode lNode) {
-        if (lNode != null) {
+    public static void CenteringCamera(DataNode pNode) {
+        if (pNode != null) {
             CameraManager CameraMgr = BaseApplication.GetInstance().CameraMgr;
-            Vector3 CameraCentre = CameraMgr.CenteringCoordsOn(GetPointsCamera(lNode));
+            Vector3 CameraCentre = CameraMgr.CenteringCoordsOn(GetPointsCamera(pNode));
             CameraMgr.GoTo(CameraCentre, moveX: true, CamMode.Basic);
         }
     }
 
     public static List<Vector3> GetPointsCamera(DataNode node) {
-        List<Vector3> v = new List<Vector3>();
+        List<Vector3> lPoints = new List<Vector3>();
         if (node.MapObject != null) {
-            if (node.MapObject is Track t) {
-                v.AddRange(t.Points);
+            if (node.MapObject is Track lTrack) {
+                lPoints.AddRange(lTrack.Points);
             }
             else {
-                v.Add(node.MapObject.WorldCoordinates);
+                lPoints.Add(node.MapObject.WorldCoordinates);
             }
         }
-        // go to chidren
+        // go to children
         for (int i = 0; i < node.Children.Count; i++) {
-            v.AddRange(GetPointsCamera(node.Children[i]));
+            lPoints.AddRange(GetPointsCamera(node.Children[i]));
         }
-        return v;
+        return lPoints;
     }
 
     private UIAnimation ManageMenu(string url) {
